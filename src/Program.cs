@@ -12,15 +12,15 @@ class Program
             string exeDir = AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
             
             // Busca primeiro na pasta Conf ao lado do .exe
-            string confDir = Path.Combine(exeDir, "Conf");
-            string scriptPath = Path.Combine(confDir, "Reparar-Windows.ps1");
+            string scriptDir = Path.Combine(exeDir, "Conf");
+            string scriptPath = Path.Combine(scriptDir, "Reparar-Windows.ps1");
             
             // Se não encontrou, tenta na própria pasta do .exe
             if (!File.Exists(scriptPath))
             {
                 scriptPath = Path.Combine(exeDir, "Reparar-Windows.ps1");
                 // The working directory follows the folder where the script was found.
-                confDir = exeDir;
+                scriptDir = exeDir;
             }
             
             // Se ainda não encontrou, tenta navegar para cima
@@ -31,13 +31,13 @@ class Program
                 DirectoryInfo? parent = Directory.GetParent(exeDir);
                 if (parent != null)
                 {
-                    confDir = Path.Combine(parent.FullName, "Conf");
-                    scriptPath = Path.Combine(confDir, "Reparar-Windows.ps1");
+                    scriptDir = Path.Combine(parent.FullName, "Conf");
+                    scriptPath = Path.Combine(scriptDir, "Reparar-Windows.ps1");
                     
                     if (!File.Exists(scriptPath))
                     {
                         scriptPath = Path.Combine(parent.FullName, "Reparar-Windows.ps1");
-                        confDir = parent.FullName;
+                        scriptDir = parent.FullName;
                     }
                 }
             }
@@ -62,7 +62,7 @@ class Program
                 Arguments = $"-NoProfile -ExecutionPolicy Bypass -File \"{scriptPath}\"",
                 UseShellExecute = true,
                 Verb = "runas",
-                WorkingDirectory = confDir
+                WorkingDirectory = scriptDir
             };
 
             // Returns 0 as soon as the elevated process starts, without waiting, so the exit code
